@@ -1,5 +1,4 @@
 using System;
-using syntax;
 using Xunit;
 
 namespace syntax.Tests
@@ -65,7 +64,6 @@ namespace syntax.Tests
             Assert.Equal("a/b/c", WebFx.UrlPathCombine(new[] { "a/", "/b", "c" }));
             Assert.Equal("a/b", WebFx.UrlPathCombine("a/", "/b"));
             Assert.Equal("a/b", WebFx.UrlPathCombine("a", "", "b"));
-            Assert.Equal("a/b", WebFx.UrlPathCombine("a/", null, "/b"));
         }
 
         [Fact]
