@@ -40,12 +40,12 @@ namespace syntax
 
         public static string RemoveUrlParameter(string url, string parameterName)
         {
-            // The name goes into the pattern as is, and the delimiter before it is removed too, so
-            // removing "a" from "p?a=1&b=2" yields "p&b=2", which CorrectUrlParameters turns back
-            // into "p?b=2".
+            // The name is escaped before it goes into the pattern, and the delimiter before it is
+            // removed too, so removing "a" from "p?a=1&b=2" yields "p&b=2", which
+            // CorrectUrlParameters turns back into "p?b=2".
             return System.Text.RegularExpressions.Regex.Replace(
                 url,
-                string.Format(@"[\?&]{0}=[^&]*", parameterName),
+                string.Format(@"[\?&]{0}=[^&]*", System.Text.RegularExpressions.Regex.Escape(parameterName)),
                 string.Empty,
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
         }
@@ -169,7 +169,7 @@ namespace syntax
         {
             string strDomain = string.Empty;
 
-            const string Pattern = @"^(?:(\w+?):)?\/\/?((?:[a-zA-Z0-9\-]+\.){0,2})([a-zA-Z0-9\-]+\.[a-zA-Z0-9\-]+[^\/]*)(\/.*)?$";
+            const string Pattern = @"^(?:(\w+?):)?\/\/?((?:[a-zA-Z0-9\-]+\.){0,2})([a-zA-Z0-9\-]+\.[a-zA-Z0-9\-]+[^\/:?#]*)([\/:?#].*)?$";
 
             var m = System.Text.RegularExpressions.Regex.Match(url, Pattern, RegexOptions.None);
             if (m.Success)

@@ -18,6 +18,7 @@ namespace syntax.Tests
         {
             Assert.Equal("p&b=2", WebFx.RemoveUrlParameter("p?a=1&b=2", "a"));
             Assert.Equal("p&c=3", WebFx.RemoveUrlParameters("p?a=1&B=2&c=3", new[] { "A", "b" }));
+            Assert.Equal("p&b=2", WebFx.RemoveUrlParameter("p?a[]=1&b=2", "a[]"));
         }
 
         [Fact]
@@ -84,6 +85,8 @@ namespace syntax.Tests
         [Theory]
         [InlineData("http://www.example.com/path", true, "www.example.com")]
         [InlineData("http://www.example.com/path", false, "example.com")]
+        [InlineData("http://www.example.com:8080/path", true, "www.example.com")]
+        [InlineData("http://example.com?q=1", false, "example.com")]
         [InlineData("not an address", true, "")]
         public void ExtractDomainFromUrl_SplitsSubdomainsFromTheDomain(string url, bool includeSubdomains, string expected)
         {
