@@ -43,11 +43,11 @@ namespace syntax
             // The name is escaped before it goes into the pattern, and the delimiter before it is
             // removed too, so removing "a" from "p?a=1&b=2" yields "p&b=2", which
             // CorrectUrlParameters turns back into "p?b=2".
-            return System.Text.RegularExpressions.Regex.Replace(
+            return Regex.Replace(
                 url,
-                string.Format(@"[\?&]{0}=[^&]*", System.Text.RegularExpressions.Regex.Escape(parameterName)),
+                string.Format(@"[\?&]{0}=[^&]*", Regex.Escape(parameterName)),
                 string.Empty,
-                System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                RegexOptions.IgnoreCase);
         }
 
         public static string UrlAppendUniqueID(string pName, string url)
@@ -78,7 +78,7 @@ namespace syntax
         {
             // The lazy match removes each tag from '<' to the nearest '>', even across newlines,
             // and keeps the text between tags.
-            return System.Text.RegularExpressions.Regex.Replace(txt, @"<(.|\n)*?>", string.Empty);
+            return Regex.Replace(txt, @"<(.|\n)*?>", string.Empty);
         }
 
         #endregion
@@ -171,7 +171,7 @@ namespace syntax
 
             const string Pattern = @"^(?:(\w+?):)?\/\/?((?:[a-zA-Z0-9\-]+\.){0,2})([a-zA-Z0-9\-]+\.[a-zA-Z0-9\-]+[^\/:?#]*)([\/:?#].*)?$";
 
-            var m = System.Text.RegularExpressions.Regex.Match(url, Pattern, RegexOptions.None);
+            var m = Regex.Match(url, Pattern, RegexOptions.None);
             if (m.Success)
             {
                 var subdomain = m.Groups[2].Success ? m.Groups[2].Value : string.Empty;
