@@ -125,13 +125,11 @@ namespace syntax
 
         public static string UrlPathCombine(string baseUrl, string[] paths)
         {
-            var abc = paths.Aggregate(
-                baseUrl,
-                (current, path) => string.Format("{0}/{1}", current.TrimEnd(new[] { '/' }), path.TrimStart(new[] { '/' })));
-
             // Passing the result through Uri throws if it is not an absolute address, and returns
             // the normalized text otherwise.
-            return new Uri(abc).ToString();
+            return new Uri(paths.Aggregate(
+                baseUrl,
+                (current, path) => string.Format("{0}/{1}", current.TrimEnd(new[] { '/' }), path.TrimStart(new[] { '/' })))).ToString();
         }
 
         public static string UrlPathCombine(string[] paths)
